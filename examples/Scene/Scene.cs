@@ -1,6 +1,4 @@
-// The engine's part: builds the scene of shared/scene.md with the real classes of src/ and the values
-// its scene file would hold, runs its frames on the stand-in engine (stubs/UnityEngine) and takes
-// typed commands, one a line. Arguments: WIDTHxHEIGHT (1280x720) and a RuntimePlatform (LinuxPlayer).
+// The engine's part: builds the scene of shared/scene.md, runs its frames and takes commands (README).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,9 +18,7 @@ public static class Scene
 			Console.Write(Run(line));
 	}
 
-	/// <summary>
-	/// Builds the scene anew and runs its first frame.
-	/// </summary>
+	// Builds the scene anew and runs its first frame.
 	public static string Start (params string[] args)
 	{
 		string[] size = (args.Length > 0 ? args[0] : "1280x720").Split('x');
@@ -51,8 +47,7 @@ public static class Scene
 		player.skin = Named<GUISkin>("skinVideo");
 		Box(video, 4f, 4.5f);
 
-		Transform homepage = Chapter("Homepage", 0, false);
-		Transform home = Add("Home", homepage, 0f, 0f, 0f).transform;
+		Transform home = Add("Home", Chapter("Homepage", 0, false), 0f, 0f, 0f).transform;
 		home.gameObject.SetActive(false);
 		Box(Add("Play", home, 0f, -3f, 0f), 3f, 1f);
 		ResolutionControl title = Add("Title", home, 0f, 3f, 0f).AddComponent<ResolutionControl>();
@@ -63,33 +58,25 @@ public static class Scene
 		dragon.AddComponent<Animator>();
 		dragon.AddComponent<AnimationControl>();
 
-		Transform presentation = Chapter("Presentation", 3, true);
-		Transform trailer = Chapter("Trailer", 1, false);
-		Movie(trailer.GetChild(0), video, "trailer.ogv");
+		Chapter("Presentation", 3, true);
+		Movie(Chapter("Trailer", 1, false).GetChild(0), video, "trailer.ogv");
 		Transform pilot = Chapter("Pilot", 2, true);
 		Movie(pilot.GetChild(0), video, "pilot1.ogv");
 		Movie(pilot.GetChild(1), video, "pilot2.ogv");
-		Transform storyboard = Chapter("Storyboard", 2, true);
-		Transform synopsis = Chapter("Synopsis", 1, false);
-		GameObject text = Add("SynopsisText", synopsis.GetChild(0), 0f, 0f, 0f);
+		Chapter("Storyboard", 2, true);
+		GameObject text = Add("SynopsisText", Chapter("Synopsis", 1, false).GetChild(0), 0f, 0f, 0f);
 		text.AddComponent<TextMesh>();
 		TextAsset story = Named<TextAsset>("synopsis");
 		story.text = "Long ago,NEWLINEa dragon lived in the clouds.";
 		text.AddComponent<TextControl>().newText = story;
-		Transform animatic = Chapter("Animatic", 1, false);
-		Movie(animatic.GetChild(0), video, "animatic.ogv");
-		Transform contacts = Chapter("Contacts", 1, false);
+		Movie(Chapter("Animatic", 1, false).GetChild(0), video, "animatic.ogv");
+		Chapter("Contacts", 1, false);
 
 		Control control = Add("Control", null, 0f, 0f, 0f).AddComponent<Control>();
 		control.video = video;
-		control.homepage = homepage;
-		control.presentation = presentation;
-		control.trailer = trailer;
-		control.pilot = pilot;
-		control.storyboard = storyboard;
-		control.synopsis = synopsis;
-		control.animatic = animatic;
-		control.contacts = contacts;
+		// Each chapter goes to the field of its name.
+		foreach (Transform chapter in chapters)
+			typeof(Control).GetField(chapter.name.ToLower()).SetValue(control, chapter);
 		control.skinLeft = Named<GUISkin>("skinLeft");
 		control.skinRight = Named<GUISkin>("skinRight");
 		control.iconClose = Named<Texture2D>("close");
@@ -128,9 +115,7 @@ public static class Scene
 		go.AddComponent<Collider2D>().size = new Vector2(width, height);
 	}
 
-	/// <summary>
-	/// Pages are named after the chapter and start inactive; arrows go where a neighbour page exists.
-	/// </summary>
+	// Pages are named after the chapter and start inactive; arrows go where a neighbour page exists.
 	private static Transform Chapter (string name, int pages, bool arrows)
 	{
 		Transform chapter = Add(name, null, 0f, 0f, 0f).transform;
@@ -175,10 +160,8 @@ public static class Scene
 		return asset;
 	}
 
-	/// <summary>
-	/// Runs one command, then tells the page shown, what the GUI drew in the last frame and the
-	/// sounds started.
-	/// </summary>
+	// Runs one command, then tells the page shown, what the GUI drew in the last frame and the
+	// sounds started.
 	public static string Run (string line)
 	{
 		string[] word = line.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
@@ -258,39 +241,29 @@ public static class Scene
 			Engine.Frame();
 	}
 
-	/// <summary>
-	/// Pressed for a frame and let go for one; on a phone the click is a one-finger touch, which the
-	/// GUI gets as a click too.
-	/// </summary>
+	// Pressed for a frame and let go for one; on a phone the click is a one-finger touch, which the
+	// GUI gets as a click too.
 	private static void Click (float x, float y)
 	{
 		bool touch = Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer;
 		Input.mousePosition = new Vector3(x, y, 0f);
 		Input.mouseButtonDown = true;
-		if (touch)
-			Finger(TouchPhase.Began, x, y);
-		else
-			Engine.Frame();
+		Finger(TouchPhase.Began, x, y, touch);
 		Input.mouseButtonDown = false;
-		if (touch)
-			Finger(TouchPhase.Ended, x, y);
-		else
-			Engine.Frame();
+		Finger(TouchPhase.Ended, x, y, touch);
 	}
 
-	private static void Finger (TouchPhase phase, float x, float y)
+	private static void Finger (TouchPhase phase, float x, float y, bool down = true)
 	{
 		Touch touch = new Touch();
 		touch.phase = phase;
 		touch.position = new Vector2(x, y);
-		Input.touches = new Touch[] { touch };
+		Input.touches = down ? new Touch[] { touch } : new Touch[0];
 		Engine.Frame();
 		Input.touches = new Touch[0];
 	}
 
-	/// <summary>
-	/// Calls a public method of the object's components, as an event of the scene does.
-	/// </summary>
+	// Calls a public method of the object's components, as an event of the scene does.
 	private static string Send (string[] word)
 	{
 		GameObject target = Engine.objects.FirstOrDefault(o => o.name == word[1]);

@@ -2,13 +2,12 @@
 // written from its callers. Categories of clips, each clip named as its audio ID, with a volume; Play
 // starts a clip on a new object at its category's volume.
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public class SingletonMonoBehaviour<T> : MonoBehaviour where T : MonoBehaviour
 {
-	/// <summary>
-	/// The scene's one T.
-	/// </summary>
+	// The scene's one T.
 	public static T Instance
 	{
 		get { return FindObjectOfType<T>(); }
@@ -21,25 +20,13 @@ public class AudioController : SingletonMonoBehaviour<AudioController>
 
 	public static AudioCategory GetCategory (string name)
 	{
-		foreach (AudioCategory category in Instance.categories)
-		{
-			if (category.Name == name)
-				return category;
-		}
-		return null;
+		return Instance.categories.FirstOrDefault(c => c.Name == name);
 	}
 
 	public static AudioObject Play (string audioID)
 	{
-		foreach (AudioCategory category in Instance.categories)
-		{
-			foreach (AudioClip clip in category.clips)
-			{
-				if (clip.name == audioID)
-					return category.Play(clip);
-			}
-		}
-		return null;
+		AudioCategory category = Instance.categories.First(c => c.clips.Any(clip => clip.name == audioID));
+		return category.Play(category.clips.First(clip => clip.name == audioID));
 	}
 }
 
@@ -51,9 +38,7 @@ public class AudioCategory
 	private float volume = 1f;
 	private List<AudioObject> started = new List<AudioObject>();
 
-	/// <summary>
-	/// A change also reaches the category's sounds already playing.
-	/// </summary>
+	// A change also reaches the category's sounds already playing.
 	public float Volume
 	{
 		get { return volume; }

@@ -8,9 +8,7 @@ namespace OBDAVIA
 	{
 		public delegate void FinishedHandler (MobileMovieTexture sender);
 
-		/// <summary>
-		/// Never raised here: with nothing decoded, no movie reaches its end.
-		/// </summary>
+		// Never raised here: with nothing decoded, no movie reaches its end.
 		public event FinishedHandler onFinished;
 
 		public string Path;

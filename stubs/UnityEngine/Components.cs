@@ -4,9 +4,7 @@ using System;
 
 namespace UnityEngine
 {
-	/// <summary>
-	/// An orthographic camera; screen points are pixels counted from the bottom-left corner.
-	/// </summary>
+	// An orthographic camera; screen points are pixels counted from the bottom-left corner.
 	public class Camera : Component
 	{
 		public float orthographicSize = 5f;
@@ -54,9 +52,7 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>
-	/// A box of the given size around its object's position, scaled by its localScale.
-	/// </summary>
+	// A box of the given size around its object's position, scaled by its localScale.
 	public class Collider2D : Component
 	{
 		public Vector2 size = new Vector2(1f, 1f);
@@ -129,7 +125,6 @@ namespace UnityEngine
 	{
 	}
 
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public class RequireComponent : Attribute
 	{
 		public Type type;

@@ -12,23 +12,15 @@ namespace UnityEngine
 		public static List<GameObject> objects = new List<GameObject>();
 		internal static bool loaded;
 
-		/// <summary>
-		/// Starts again from an empty scene.
-		/// </summary>
+		// Starts again from an empty scene.
 		public static void Reset ()
 		{
 			objects.Clear();
 			loaded = false;
-			GUI.drawn.Clear();
-			Input.touches = new Touch[0];
-			Input.mouseButtonDown = false;
-			Input.horizontal = 0f;
 		}
 
-		/// <summary>
-		/// One frame: Start where due, the bodies moved, Update, OnGUI, and the objects whose Destroy
-		/// delay has run out removed. The first frame loads the scene.
-		/// </summary>
+		// One frame: Start where due, the bodies moved, Update, OnGUI, and the objects whose Destroy
+		// delay has run out removed. The first frame loads the scene.
 		public static void Frame ()
 		{
 			if (!loaded)
@@ -71,9 +63,7 @@ namespace UnityEngine
 			return objects.SelectMany(o => o.GetComponents<MonoBehaviour>()).ToList();
 		}
 
-		/// <summary>
-		/// Calls a message by name, whatever its access, where the script has it.
-		/// </summary>
+		// Calls a message by name, whatever its access, where the script has it.
 		internal static void Send (MonoBehaviour behaviour, string message)
 		{
 			MethodInfo method = behaviour.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);

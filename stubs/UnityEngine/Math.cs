@@ -50,18 +50,13 @@ namespace UnityEngine
 
 	public struct Quaternion
 	{
-		/// <summary>
-		/// Nothing here turns, so a rotation carries no value.
-		/// </summary>
 		public static Quaternion Euler (Vector3 euler)
 		{
 			return new Quaternion();
 		}
 	}
 
-	/// <summary>
-	/// A GUI rect, counted from the top-left corner.
-	/// </summary>
+	// A GUI rect, counted from the top-left corner.
 	public struct Rect
 	{
 		public float x;
@@ -95,9 +90,6 @@ namespace UnityEngine
 	{
 		private static System.Random random = new System.Random();
 
-		/// <summary>
-		/// From min to max - 1.
-		/// </summary>
 		public static int Range (int min, int max)
 		{
 			return random.Next(min, max);

@@ -27,9 +27,7 @@ namespace UnityEngine
 			return name;
 		}
 
-		/// <summary>
-		/// Copies the original's object with its components and their field values, active.
-		/// </summary>
+		// Copies the original's object with its components and their field values, active.
 		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation)
 		{
 			GameObject source = ((Component)original).gameObject;
@@ -38,10 +36,7 @@ namespace UnityEngine
 			{
 				if (part is Transform)
 					continue;
-				Component clone = copy.Attach((Component)part.MemberwiseClone());
-				MonoBehaviour behaviour = clone as MonoBehaviour;
-				if (behaviour != null)
-					behaviour.awoken = behaviour.enabledNow = behaviour.started = false;
+				copy.Attach((Component)part.MemberwiseClone());
 			}
 			copy.transform.position = position;
 			copy.transform.localScale = source.transform.localScale;
@@ -49,9 +44,7 @@ namespace UnityEngine
 			return copy.GetComponent(original.GetType());
 		}
 
-		/// <summary>
-		/// The scripts destroy whole objects only.
-		/// </summary>
+		// The scripts destroy whole objects only.
 		public static void Destroy (Object obj, float t)
 		{
 			((GameObject)obj).destroyIn = t;
@@ -134,10 +127,8 @@ namespace UnityEngine
 			Refresh();
 		}
 
-		/// <summary>
-		/// Awake once, when first active in the hierarchy; OnEnable and OnDisable on each change, here
-		/// and below.
-		/// </summary>
+		// Awake once, when first active in the hierarchy; OnEnable and OnDisable on each change, here
+		// and below.
 		internal void Refresh ()
 		{
 			bool on = Engine.loaded && activeInHierarchy && !destroyed;
