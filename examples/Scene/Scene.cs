@@ -189,9 +189,6 @@ public static class Scene
 	{
 		switch (word[0])
 		{
-			case "click":
-				Click(float.Parse(word[1]), float.Parse(word[2]));
-				return "";
 			case "press":
 				foreach (KeyValuePair<string, Rect> drawn in GUI.drawn)
 				{
