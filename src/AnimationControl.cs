@@ -3,10 +3,12 @@ using UnityEngine;
 public class AnimationControl : MonoBehaviour {
 	public Rigidbody2D dragon;
 	Animator anim;
+	Vector3 start;
 
 	void Awake () {
 		anim = GetComponent<Animator>();
 		dragon = GetComponent<Rigidbody2D>();
+		start = dragon.transform.position;
 		anim.SetTrigger("isFly");
 	}
 
@@ -28,7 +30,9 @@ public class AnimationControl : MonoBehaviour {
         }
     }
 	void OnDisable (){
-		// Puts the dragon back at its start spot so the next enable replays the flight.
-		dragon.transform.position = new Vector3(-4.260871f,-4.350837f,-1.5f);
+		// Puts the dragon back at its start spot, gravity off and still, so the next enable replays the flight.
+		dragon.transform.position = start;
+		dragon.gravityScale = 0f;
+		dragon.velocity = new Vector2(0f, 0f);
 	}
 }

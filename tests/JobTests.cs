@@ -176,7 +176,12 @@ public class JobTests
 		Assert.Equal(sinking.x, dragon.position.x);
 		Assert.Equal(sinking.y - 1.4f, dragon.position.y, 3);
 		Run("tap Play");
-		Assert.Equal(new Vector3(-4.260871f, -4.350837f, -1.5f), dragon.position);
+		Assert.Equal(new Vector3(6f, -3f, -1.5f), dragon.position);
+		Run("press menu");
+		Run("press menu_homepage");
+		Run("wait 1");
+		Assert.Equal(1f, dragon.position.x, 3);
+		Assert.Equal(-3f, dragon.position.y);
 	}
 
 	[Theory]
