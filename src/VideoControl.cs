@@ -105,8 +105,8 @@ public class VideoControl : MonoBehaviour {
 	public void ChangeVideoByName (string nameVideo)
 	{
 		movieTexture.Stop();
-		// Adds the finished handler again on each change, so OnFinished runs once per change made.
 		movieTexture = GetComponent<MobileMovieTexture>();
+		movieTexture.onFinished -= OnFinished;
 		movieTexture.onFinished += OnFinished;
 		movieTexture.Path = "Video/" + nameVideo;
 	}
