@@ -188,8 +188,8 @@ public class Control : MonoBehaviour {
 	/// </summary>
 	private void SettingsGUI (int windowID)
 	{
-		SetGUI_Music();
 		SetGUI_SFX();
+		SetGUI_Music();
 
 		if (GUI.Button(new Rect(menuWidth * 0.15f, menuItemHeight * 0.8f, menuWidth * 0.1f, menuItemHeight), iconClose))
 		{
@@ -209,10 +209,7 @@ public class Control : MonoBehaviour {
 		}
 	}
 
-	/// <summary>
-	/// Despite its name this picks the effects icons; SetGUI_SFX picks the music ones.
-	/// </summary>
-	private void SetGUI_Music()
+	private void SetGUI_SFX()
 	{
 		// settingsIcon slots: 0/1 effects icon on/off, 4/5 effects title, 2/3 music icon, 6/7
 		// music title.
@@ -242,7 +239,7 @@ public class Control : MonoBehaviour {
 		}
 	}
 	
-	private void SetGUI_SFX()
+	private void SetGUI_Music()
 	{
 		if (isMusic)
 		{
