@@ -23,7 +23,7 @@ public class Control : MonoBehaviour {
 	/// </summary>
 	private int countPage = 1;
 	private int numberPage;
-	private bool isSwith = true;
+	private bool isSwitch = true;
 	private float timerDown;
 	/// <summary>
 	/// Seconds an arrow key must wait before the next page step, so a held key moves one page per
@@ -47,7 +47,7 @@ public class Control : MonoBehaviour {
 	private float menuWidth;
 	private float menuItemHeight;
 	private float menuItemWidth;
-	private float identByWidth;
+	private float indentByWidth;
 
 	public Texture2D iconClose;
 	public Texture2D leftIcon;
@@ -78,7 +78,7 @@ public class Control : MonoBehaviour {
 		menuWidth = Screen.width * 0.33f;
 		menuItemHeight = menuHeight * 0.1f;
 		menuItemWidth = menuWidth * 0.8f;
-		identByWidth = menuWidth * 0.1f;
+		indentByWidth = menuWidth * 0.1f;
 	}
 
 	// Use this for initialization
@@ -142,42 +142,42 @@ public class Control : MonoBehaviour {
 			isMenu = false;
 		}
 		
-		if (GUI.Button(new Rect(identByWidth, menuItemHeight * 1.2f, menuItemWidth, menuItemHeight), menuIcon[0]))
+		if (GUI.Button(new Rect(indentByWidth, menuItemHeight * 1.2f, menuItemWidth, menuItemHeight), menuIcon[0]))
 		{
 			SwitchChapter(homepage);
 		}
 
-		if (GUI.Button(new Rect(identByWidth, menuItemHeight * 1.9f, menuItemWidth, menuItemHeight), menuIcon[1]))
+		if (GUI.Button(new Rect(indentByWidth, menuItemHeight * 1.9f, menuItemWidth, menuItemHeight), menuIcon[1]))
 		{
 			SwitchChapter(presentation);
 		}
 		
-		if (GUI.Button(new Rect(identByWidth, menuItemHeight * 2.6f, menuItemWidth, menuItemHeight), menuIcon[2]))
+		if (GUI.Button(new Rect(indentByWidth, menuItemHeight * 2.6f, menuItemWidth, menuItemHeight), menuIcon[2]))
 		{
 			SwitchChapter(trailer);
 		}
 		
-		if (GUI.Button(new Rect(identByWidth, menuItemHeight * 3.3f, menuItemWidth, menuItemHeight), menuIcon[3]))
+		if (GUI.Button(new Rect(indentByWidth, menuItemHeight * 3.3f, menuItemWidth, menuItemHeight), menuIcon[3]))
 		{
 			SwitchChapter(pilot);
 		}
 		
-		if (GUI.Button(new Rect(identByWidth, menuItemHeight * 4f, menuItemWidth, menuItemHeight), menuIcon[4]))
+		if (GUI.Button(new Rect(indentByWidth, menuItemHeight * 4f, menuItemWidth, menuItemHeight), menuIcon[4]))
 		{
 			SwitchChapter(storyboard);
 		}
 		
-		if (GUI.Button(new Rect(identByWidth, menuItemHeight * 4.7f, menuItemWidth, menuItemHeight), menuIcon[5]))
+		if (GUI.Button(new Rect(indentByWidth, menuItemHeight * 4.7f, menuItemWidth, menuItemHeight), menuIcon[5]))
 		{
 			SwitchChapter(synopsis);
 		}
 		
-		if (GUI.Button(new Rect(identByWidth, menuItemHeight * 5.4f, menuItemWidth, menuItemHeight), menuIcon[6]))
+		if (GUI.Button(new Rect(indentByWidth, menuItemHeight * 5.4f, menuItemWidth, menuItemHeight), menuIcon[6]))
 		{
 			SwitchChapter(animatic);
 		}
 		
-		if (GUI.Button(new Rect(identByWidth, menuItemHeight * 6.1f, menuItemWidth, menuItemHeight), menuIcon[7]))
+		if (GUI.Button(new Rect(indentByWidth, menuItemHeight * 6.1f, menuItemWidth, menuItemHeight), menuIcon[7]))
 		{
 			SwitchChapter(contacts);
 		}
@@ -196,14 +196,14 @@ public class Control : MonoBehaviour {
 			isSettings = false;
 		}
 
-		GUI.Label(new Rect(identByWidth, menuItemHeight * 2f, menuItemWidth, menuItemHeight), titleMusic);
-		if (GUI.Button(new Rect(identByWidth, menuItemHeight * 3f, menuItemWidth, menuItemHeight), iconMusic))
+		GUI.Label(new Rect(indentByWidth, menuItemHeight * 2f, menuItemWidth, menuItemHeight), titleMusic);
+		if (GUI.Button(new Rect(indentByWidth, menuItemHeight * 3f, menuItemWidth, menuItemHeight), iconMusic))
 		{
 			ChangeGUI_Music();
 		}
 		
-		GUI.Label(new Rect(identByWidth, menuItemHeight * 5f, menuItemWidth, menuItemHeight), titleSFX);
-		if (GUI.Button(new Rect(identByWidth, menuItemHeight * 6f, menuItemWidth, menuItemHeight), iconSFX))
+		GUI.Label(new Rect(indentByWidth, menuItemHeight * 5f, menuItemWidth, menuItemHeight), titleSFX);
+		if (GUI.Button(new Rect(indentByWidth, menuItemHeight * 6f, menuItemWidth, menuItemHeight), iconSFX))
 		{
 			ChangeGUI_SFX();
 		}
@@ -381,9 +381,9 @@ public class Control : MonoBehaviour {
 		// Counts the cooldown down before the key checks, so the flag can be set again this frame.
 		StartTimer();
 
-		if (Input.GetAxis("Horizontal") > 0 && isSwith)
+		if (Input.GetAxis("Horizontal") > 0 && isSwitch)
 		{
-			isSwith = false;
+			isSwitch = false;
 			timerDown = delayPressing;
 
 			if (numberPage < countPage - 1)
@@ -392,9 +392,9 @@ public class Control : MonoBehaviour {
 				SwitchPage(numberPage);
 			}
 		}
-		else if (Input.GetAxis("Horizontal") < 0 && isSwith)
+		else if (Input.GetAxis("Horizontal") < 0 && isSwitch)
 		{
-			isSwith = false;
+			isSwitch = false;
 			timerDown = delayPressing;
 
 			if (numberPage > 0)
@@ -438,7 +438,7 @@ public class Control : MonoBehaviour {
 		}
 		if (timerDown <= 0)
 		{
-			isSwith = true;
+			isSwitch = true;
 		}
 	}
 }
