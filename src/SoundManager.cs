@@ -40,8 +40,8 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager> {
 	
 	public void SetSFXVolume (float volume)
 	{
-		AudioCategory musicCategory = AudioController.GetCategory("SFX");
-		musicCategory.Volume = volume;
+		AudioCategory sfxCategory = AudioController.GetCategory("SFX");
+		sfxCategory.Volume = volume;
 	}
 	
 	public void SetMusicPitch (float pitch)
